@@ -1,0 +1,26 @@
+using UnityEngine;
+
+/// <summary>
+/// 箱子障礙物控制
+/// </summary>
+public class BoxCtrl : OrganismBase
+{
+    /// <summary>
+    /// 當前的障礙物資料庫
+    /// </summary>
+    private ObstacleData mObstacleData;
+
+    protected override void Awake()
+    {
+        base.Awake();
+        ObstacleDatabase Database = ObstacleController.instance.GetData(0);
+        mObstacleData = Database.obstacleData;
+        SetOrganism(Database.organismData);
+        int hash = mObstacleData.GetHashCode();
+    }
+
+    void Update()
+    {
+        FloorPosMove();
+    }
+}
