@@ -5,7 +5,6 @@ using UnityEngine.SceneManagement;
 using MeldavikYu.Color;
 using System.Collections.Generic;
 using UnityEngine.SocialPlatforms;
-using Json;
 
 /// <summary>
 /// 戰鬥遊戲控制：如關卡顯示ＧＯ，死亡時通知各控制做後續動作

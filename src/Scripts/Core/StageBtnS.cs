@@ -1,0 +1,12 @@
+using UnityEngine.UI;
+
+/// <summary>
+/// 關卡按鈕
+/// </summary>
+public struct StageBtnS
+{
+    public Text levelText;
+    public Text contentfText;
+    public Button stageBtn;
+    public Button leaderboardBtn;
+}
