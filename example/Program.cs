@@ -1,0 +1,82 @@
+// The start of the game on the engine stand-in: registers the scenes and prefabs, loads "Login",
+// then reads one command a line until the input ends or the game quits.
+using System;
+using System.Linq;
+using UnityEngine;
+using UnityEngine.EventSystems;
+using UnityEngine.UI;
+
+public static class Program
+{
+    public static void Main()
+    {
+        Scenes.Register();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Login");
+        string line;
+        while (!Engine.quit && (line = Console.ReadLine()) != null)
+        {
+            Commands.Execute(line);
+        }
+    }
+}
+
+/// <summary>
+/// The typed commands: wait S, key K down|up, click NAME, press NAME, release NAME, slide NAME V,
+/// send NAME METHOD [ARG], show.
+/// </summary>
+public static class Commands
+{
+    public static void Execute(string line)
+    {
+        string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+        if (words.Length == 0)
+        {
+            return;
+        }
+        GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
+        switch (words[0])
+        {
+            case "wait":
+                Engine.Run(float.Parse(words[1]));
+                return;
+            case "key":
+                KeyCode key = (KeyCode)Enum.Parse(typeof(KeyCode), words[1]);
+                if (words[2] == "down") Engine.KeyDown(key);
+                else Engine.KeyUp(key);
+                return;
+            case "show":
+                Console.Write(Engine.Screen());
+                return;
+        }
+        if (target == null)
+        {
+            Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "(none)"));
+            return;
+        }
+        switch (words[0])
+        {
+            case "click":
+                Button button = target.GetComponent<Button>();
+                if (button == null || !button.interactable) Console.WriteLine(words[1] + " is not an interactable button");
+                else button.onClick.Invoke();
+                break;
+            case "press":
+            case "release":
+                EventTriggerType type = words[0] == "press" ? EventTriggerType.PointerDown : EventTriggerType.PointerUp;
+                foreach (EventTrigger.Entry entry in target.GetComponent<EventTrigger>().triggers.Where(entry => entry.eventID == type))
+                {
+                    entry.callback.Invoke(new BaseEventData());
+                }
+                break;
+            case "slide":
+                target.GetComponent<Slider>().value = float.Parse(words[2]);
+                break;
+            case "send":
+                target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
+                break;
+            default:
+                Console.WriteLine("unknown command: " + words[0]);
+                break;
+        }
+    }
+}
