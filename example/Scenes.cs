@@ -309,7 +309,8 @@ public static class Scenes
         GameObject canvas = Obj("Canvas", root, 0, 0);
         stage.scoreText = Label("ScoreText", canvas, 0, 320, "");
         Picture("SlowBtn", canvas, -480, -300);
-        stage.obstaclePrefab = new GameObject[] { Resources.Load<GameObject>("Battle/Prefab/Obstacle/SpikedPillar") };
+        GameObject pillar = Resources.Load<GameObject>("Battle/Prefab/Obstacle/SpikedPillar");
+        stage.obstaclePrefab = new GameObject[] { pillar, pillar };
         stage.isObatacleLoop = true;
         stage.addSpeedTime = 3;
         stage.addSpeedValue = 1.2f;

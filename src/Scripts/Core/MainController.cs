@@ -250,7 +250,7 @@ public class MainController : MonoBehaviour
 
     public void OnStoryLeaderboardBtn()
     {
-        GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_STORY_LEADERBOARD_ID");
+        GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI("YOUR_STAGE_LEADERBOARD_ID");
     }
 
     public void OnEndlessStageBtn(int index)
