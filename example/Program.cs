@@ -15,7 +15,14 @@ public static class Program
         string line;
         while (!Engine.quit && (line = Console.ReadLine()) != null)
         {
-            Commands.Execute(line);
+            try
+            {
+                Commands.Execute(line);
+            }
+            catch (Exception e)
+            {
+                Console.WriteLine("cannot run \"{0}\": {1}", line, e.Message);
+            }
         }
     }
 }
@@ -31,6 +38,11 @@ public static class Commands
         string[] words = line.Split(new char[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
         if (words.Length == 0)
         {
+            return;
+        }
+        if (!new string[] { "wait", "key", "show", "click", "press", "release", "slide", "send" }.Contains(words[0]))
+        {
+            Console.WriteLine("unknown command: " + words[0]);
             return;
         }
         GameObject target = words.Length > 1 ? GameObject.Find(words[1]) : null;
@@ -53,29 +65,34 @@ public static class Commands
             Console.WriteLine("no active object named " + (words.Length > 1 ? words[1] : "(none)"));
             return;
         }
+        Button button = target.GetComponent<Button>();
+        EventTrigger trigger = target.GetComponent<EventTrigger>();
+        Slider slider = target.GetComponent<Slider>();
         switch (words[0])
         {
             case "click":
-                Button button = target.GetComponent<Button>();
                 if (button == null || !button.interactable) Console.WriteLine(words[1] + " is not an interactable button");
                 else button.onClick.Invoke();
                 break;
             case "press":
             case "release":
                 EventTriggerType type = words[0] == "press" ? EventTriggerType.PointerDown : EventTriggerType.PointerUp;
-                foreach (EventTrigger.Entry entry in target.GetComponent<EventTrigger>().triggers.Where(entry => entry.eventID == type))
+                if (trigger == null)
+                {
+                    Console.WriteLine(words[1] + " has no event trigger");
+                    break;
+                }
+                foreach (EventTrigger.Entry entry in trigger.triggers.Where(entry => entry.eventID == type))
                 {
                     entry.callback.Invoke(new BaseEventData());
                 }
                 break;
             case "slide":
-                target.GetComponent<Slider>().value = float.Parse(words[2]);
+                if (slider == null) Console.WriteLine(words[1] + " is not a slider");
+                else slider.value = float.Parse(words[2]);
                 break;
             case "send":
                 target.SendMessage(words[2], words.Length > 3 ? words[3] : null);
-                break;
-            default:
-                Console.WriteLine("unknown command: " + words[0]);
                 break;
         }
     }

@@ -91,7 +91,7 @@ namespace UnityEngine
             return mAssets.TryGetValue(path, out asset) ? asset : null;
         }
 
-        internal static GameObject Instantiate(GameObject prefab, Transform parent, Vector3? position)
+        internal static GameObject Instantiate(GameObject prefab, Transform parent, Vector3? position, Quaternion rotation)
         {
             if (prefab == null || prefab.mBuilder == null)
             {
@@ -107,6 +107,7 @@ namespace UnityEngine
                 if (position.HasValue)
                 {
                     clone.transform.position = position.Value;
+                    clone.transform.rotation = rotation;
                 }
             }
             finally

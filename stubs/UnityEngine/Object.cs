@@ -39,19 +39,17 @@ namespace UnityEngine
 
         public static T Instantiate<T>(T original) where T : Object
         {
-            return (T)(Object)Engine.Instantiate((GameObject)(Object)original, null, null);
+            return (T)(Object)Engine.Instantiate((GameObject)(Object)original, null, null, Quaternion.identity);
         }
 
         public static T Instantiate<T>(T original, Transform parent) where T : Object
         {
-            return (T)(Object)Engine.Instantiate((GameObject)(Object)original, parent, null);
+            return (T)(Object)Engine.Instantiate((GameObject)(Object)original, parent, null, Quaternion.identity);
         }
 
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
-            GameObject clone = Engine.Instantiate((GameObject)(Object)original, null, position);
-            clone.transform.rotation = rotation;
-            return (T)(Object)clone;
+            return (T)(Object)Engine.Instantiate((GameObject)(Object)original, null, position, rotation);
         }
 
         public static void Destroy(Object obj)
