@@ -1,4 +1,4 @@
-// The start of the game on the engine stand-in: registers the scenes and prefabs, loads "Login",
+// The start of the game on the engine stand-in: registers the scenes and prefabs, loads "Login", runs a second,
 // then reads one command a line until the input ends or the game quits.
 using System;
 using System.Linq;
@@ -10,8 +10,7 @@ public static class Program
 {
     public static void Main()
     {
-        Scenes.Register();
-        UnityEngine.SceneManagement.SceneManager.LoadScene("Login");
+        Start();
         string line;
         while (!Engine.quit && (line = Console.ReadLine()) != null)
         {
@@ -24,6 +23,14 @@ public static class Program
                 Console.WriteLine("cannot run \"{0}\": {1}", line, e.Message);
             }
         }
+    }
+
+    /// <summary>Registers the scenes and prefabs, loads "Login" and runs the first second: sign-in, cloud save, Main.</summary>
+    public static void Start()
+    {
+        Scenes.Register();
+        UnityEngine.SceneManagement.SceneManager.LoadScene("Login");
+        Engine.Run(1);
     }
 }
 

@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -15,7 +14,7 @@ public static class Game
 
     public static string SaveFile { get { return Path.Combine(SaveFolder, "game_save_name"); } }
 
-    /// <summary>Resets everything, writes the cloud save if one is given, loads Login and runs a second.</summary>
+    /// <summary>Resets everything, writes the cloud save if one is given, and starts as the example does.</summary>
     public static void Start(MeldavikData save = null)
     {
         SaveFolder = Directory.CreateTempSubdirectory("meldavik-test").FullName;
@@ -28,9 +27,7 @@ public static class Game
         GameData.instance = new GameData();
         GameController.organismAL.Clear();
         OrganismBase.OrganismArray.Clear();
-        Scenes.Register();
-        SceneManager.LoadScene("Login");
-        Engine.Run(1);
+        Program.Start();
     }
 
     /// <summary>Starts, then opens the stage from the menu and waits for the countdown to end.</summary>
