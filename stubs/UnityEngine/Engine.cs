@@ -97,9 +97,8 @@ namespace UnityEngine
             {
                 throw new ArgumentException("only a registered prefab can be instantiated here");
             }
-            GameObject clone;
-            mBuilding++;
-            try
+            GameObject clone = null;
+            Build(() =>
             {
                 clone = prefab.mBuilder();
                 clone.name = prefab.name + "(Clone)";
@@ -109,13 +108,23 @@ namespace UnityEngine
                     clone.transform.position = position.Value;
                     clone.transform.rotation = rotation;
                 }
+            });
+            return clone;
+        }
+
+        /// <summary>Objects made while building wake up after the whole build, in creation order.</summary>
+        private static void Build(Action build)
+        {
+            mBuilding++;
+            try
+            {
+                build();
             }
             finally
             {
                 mBuilding--;
             }
             Sync();
-            return clone;
         }
 
         internal static void LoadScene(string name)
@@ -208,16 +217,7 @@ namespace UnityEngine
                 {
                     DestroyNow(go);
                 }
-                mBuilding++;
-                try
-                {
-                    mScenes[scene]();
-                }
-                finally
-                {
-                    mBuilding--;
-                }
-                Sync();
+                Build(mScenes[scene]);
             }
         }
 

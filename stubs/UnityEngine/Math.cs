@@ -235,7 +235,7 @@ namespace UnityEngine
         public static float Abs(float f) { return Math.Abs(f); }
         public static float Ceil(float f) { return (float)Math.Ceiling(f); }
         public static int FloorToInt(float f) { return (int)Math.Floor(f); }
-        public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), 1.1E-44f * 8); }
+        public static bool Approximately(float a, float b) { return Math.Abs(b - a) < Math.Max(1E-06f * Math.Max(Math.Abs(a), Math.Abs(b)), float.Epsilon * 8); }
         internal static float Clamp01(float value) { return value < 0 ? 0 : value > 1 ? 1 : value; }
 
         public static float Lerp(float a, float b, float t)
