@@ -71,18 +71,10 @@ namespace UnityEngine
             mScenes[name] = build;
         }
 
-        /// <summary>Registers an asset that Resources.Load finds at that path.</summary>
-        public static void Asset(string path, Object asset)
-        {
-            mAssets[path] = asset;
-        }
-
         /// <summary>Registers a prefab at a path: each Instantiate of it runs the builder for a fresh copy.</summary>
-        public static GameObject Prefab(string path, Func<GameObject> build)
+        public static void Prefab(string path, Func<GameObject> build)
         {
-            GameObject prefab = new GameObject(path.Substring(path.LastIndexOf('/') + 1), false) { mBuilder = build };
-            Asset(path, prefab);
-            return prefab;
+            mAssets[path] = new GameObject(path.Substring(path.LastIndexOf('/') + 1), false) { mBuilder = build };
         }
 
         internal static Object Load(string path)
@@ -158,7 +150,7 @@ namespace UnityEngine
             }
         }
 
-        public static void Frame()
+        private static void Frame()
         {
             mFrameCount++;
             mTime += Time.deltaTime;

@@ -270,11 +270,7 @@ namespace UnityEngine
         }
     }
 
-    public class YieldInstruction
-    {
-    }
-
-    public class WaitForSeconds : YieldInstruction
+    public class WaitForSeconds
     {
         internal float mSeconds;
 
@@ -284,7 +280,7 @@ namespace UnityEngine
         }
     }
 
-    public class Coroutine : YieldInstruction
+    public class Coroutine
     {
         internal MonoBehaviour mOwner;
         internal IEnumerator mRoutine;
