@@ -27,8 +27,8 @@ public static class Scenes
         }
         Engine.Prefab("Battle/Prefab/DeathEffect/DeathEffect", () => DeathEffect("DeathEffect"));
         Engine.Prefab("Battle/Prefab/DeathEffect/DeathEffectProtagonist", () => DeathEffect("DeathEffectProtagonist"));
-        Engine.Prefab("Battle/Prefab/Obstacle/Spiked", () => Block("Spiked", null, 0, 0, 1, 1, "Spiked"));
-        Engine.Prefab("Battle/Prefab/Obstacle/SpikedPillar", () => Block("SpikedPillar", null, 0, 0, 1, 6, "Spiked"));
+        Engine.Prefab("Battle/Prefab/Obstacle/Spiked", () => Trigger(Block("Spiked", null, 0, 0, 1, 1, "Spiked")));
+        Engine.Prefab("Battle/Prefab/Obstacle/SpikedPillar", SpikedPillar);
         Engine.Prefab("Battle/Prefab/Obstacle/Box", Box);
         Engine.Prefab("Battle/Prefab/SpecialBullet/CloudThunder", CloudThunder);
     }
@@ -51,12 +51,18 @@ public static class Scenes
         return go;
     }
 
-    /// <summary>A sprite with a box collider of that size and tag.</summary>
+    /// <summary>A sprite with a solid box collider of that size and tag.</summary>
     static GameObject Block(string name, GameObject parent, float x, float y, float width, float height, string tag)
     {
         GameObject go = Sprite(name, parent, x, y);
         go.tag = tag;
         go.AddComponent<BoxCollider2D>().size = new Vector2(width, height);
+        return go;
+    }
+
+    static GameObject Trigger(GameObject go)
+    {
+        go.GetComponent<BoxCollider2D>().isTrigger = true;
         return go;
     }
 
@@ -197,7 +203,7 @@ public static class Scenes
         stage.mapWidth = mapWidth;
         stage.mapHeight = mapHeight;
         stage.isShowProtagontHp = isShowHp;
-        Block("DeathZone", stage.gameObject, -15, 0, 1, 40, "Death");
+        Trigger(Block("DeathZone", stage.gameObject, -15, 0, 1, 40, "Death"));
         return stage;
     }
 
@@ -207,7 +213,7 @@ public static class Scenes
         GameObject root = stage.gameObject;
         Block("Floor", root, -5.5f, -4, 11, 1.5f, "Floor");
         Block("IceFloor", root, 3, -4, 6, 1.5f, "Floor").AddComponent<IceFloorCtrl>();
-        MoveCtrl platform = Obj("MovingPlatform", root, 7.5f, -4).AddComponent<MoveCtrl>();
+        MoveCtrl platform = Obj("MovingPlatform", root, 7.5f, 0).AddComponent<MoveCtrl>();
         platform.bodyTrans = Block("Body", platform.gameObject, 0, 0, 3, 1.5f, "Floor").transform;
         platform.isGameStartMove = true;
         platform.isMove = true;
@@ -220,13 +226,13 @@ public static class Scenes
         windmill.isGameStartMove = true;
         windmill.isRotate = true;
         windmill.rotateSpped = 2;
-        Block("Floor2", root, 16, -4, 12, 1.5f, "Floor");
+        Block("Floor2", root, 14, -4, 16, 1.5f, "Floor");
         GameObject box = Box();
         box.transform.SetParent(root.transform, false);
         box.transform.localPosition = new Vector3(-3, -2.8f);
 
         GameObject gate = Block("Gate", root, 14, -1, 1, 3, "Untagged");
-        SwitchBtnCtrl switchCtrl = Block("SwitchBtn", root, 12, -3, 1, 0.5f, "Untagged").AddComponent<SwitchBtnCtrl>();
+        SwitchBtnCtrl switchCtrl = Trigger(Block("SwitchBtn", root, 12, -3, 1, 0.5f, "Untagged")).AddComponent<SwitchBtnCtrl>();
         switchCtrl.switchSR = switchCtrl.GetComponent<SpriteRenderer>();
         switchCtrl.switchBtn = new SSwitchBtn[]
         {
@@ -237,7 +243,7 @@ public static class Scenes
         cloud.isThunder = true;
         cloud.thunderStartTime = 30;
         cloud.thunderDelayTime = 5;
-        Block("VictoryDoor", root, 16, -2.8f, 1, 2, "VictoryDoor");
+        Trigger(Block("VictoryDoor", root, 16, -2.8f, 1, 2, "VictoryDoor"));
         return root;
     }
 
@@ -278,7 +284,7 @@ public static class Scenes
         GameObject root = stage.gameObject;
         Block("Floor", root, -2, -4, 24, 1.5f, "Floor");
         stage.victoryDoorTime = 10;
-        stage.victoryDoor = Hidden(Block("VictoryDoor", root, -4, -2.8f, 1, 2, "VictoryDoor"));
+        stage.victoryDoor = Hidden(Trigger(Block("VictoryDoor", root, -4, -2.8f, 1, 2, "VictoryDoor")));
         stage.timePanelRT = (RectTransform)Obj("TimePanel", Obj("Canvas", root, 0, 0), 0, 440).transform;
         stage.timeText = Label("TimeText", stage.timePanelRT.gameObject, 0, 0, "");
         return root;
@@ -319,7 +325,7 @@ public static class Scenes
 
     static GameObject Bullet(eBullet kind)
     {
-        GameObject go = Block(kind + "Bullet", null, 0, 0, 0.5f, 0.5f, "Untagged");
+        GameObject go = Trigger(Block(kind + "Bullet", null, 0, 0, 0.5f, 0.5f, "Untagged"));
         go.AddComponent<BulletBase>().bullet = kind;
         return go;
     }
@@ -339,15 +345,25 @@ public static class Scenes
     {
         GameObject go = Block("Box", null, 0, 0, 1, 1, "Box");
         Sprite("Body", go, 0, 0);
+        go.AddComponent<Rigidbody2D>();
         go.AddComponent<BoxCtrl>();
+        return go;
+    }
+
+    /// <summary>A low spiked block under the root that the running stage places at height 0.</summary>
+    static GameObject SpikedPillar()
+    {
+        GameObject go = Obj("SpikedPillar", null, 0, 0);
+        Trigger(Block("Spiked", go, 0, -2.5f, 1, 1.5f, "Spiked"));
         return go;
     }
 
     static GameObject CloudThunder()
     {
-        GameObject go = Block("CloudThunder", null, 0, 0, 1.5f, 16, "Untagged");
+        GameObject go = Obj("CloudThunder", null, 0, 0);
+        go.AddComponent<Rigidbody2D>().isKinematic = true;
         ThunderCtrl thunder = go.AddComponent<ThunderCtrl>();
-        thunder.body = Sprite("Body", go, 0, 0);
+        thunder.body = Trigger(Block("Body", go, 0, 0, 1.5f, 1.6f, "Untagged"));
         thunder.bodySR = thunder.body.GetComponent<SpriteRenderer>();
         return go;
     }

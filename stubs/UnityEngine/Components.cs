@@ -1,5 +1,5 @@
 // Stand-in for UnityEngine's components and services that the scripts call: 2D colliders as axis-aligned boxes,
-// a rigidbody that keeps its velocity (no gravity, no collision response), animator, sprite renderer, camera,
+// a rigidbody that falls with gravity and is pushed out of solid colliders, animator, sprite renderer, camera,
 // blank art (Material, Sprite, AudioClip), sounds kept for the screen print, JsonUtility and Social.
 using System;
 using System.Text.Json;
@@ -9,13 +9,36 @@ namespace UnityEngine
 {
     public class Collider2D : Behaviour
     {
+        public bool isTrigger;
+
         internal virtual Vector2 Size { get { return new Vector2(1, 1); } }
+
+        /// The rigidbody this collider belongs to: its object's or its nearest parent's.
+        internal Rigidbody2D Body
+        {
+            get
+            {
+                for (Transform t = transform; t != null; t = t.parent)
+                {
+                    Rigidbody2D body = t.GetComponent<Rigidbody2D>();
+                    if (body != null) return body;
+                }
+                return null;
+            }
+        }
 
         internal bool Overlaps(Collider2D other)
         {
+            Vector2 overlap = Overlap(other);
+            return overlap.x > 0 && overlap.y > 0;
+        }
+
+        /// How deep the two boxes overlap on each axis (not above zero: apart).
+        internal Vector2 Overlap(Collider2D other)
+        {
             Vector3 a = transform.position, b = other.transform.position;
             Vector3 sa = Vector3.Scale(transform.lossyScale, Size), sb = Vector3.Scale(other.transform.lossyScale, other.Size);
-            return Math.Abs(a.x - b.x) * 2 < Math.Abs(sa.x) + Math.Abs(sb.x) && Math.Abs(a.y - b.y) * 2 < Math.Abs(sa.y) + Math.Abs(sb.y);
+            return new Vector2((Math.Abs(sa.x) + Math.Abs(sb.x)) / 2 - Math.Abs(a.x - b.x), (Math.Abs(sa.y) + Math.Abs(sb.y)) / 2 - Math.Abs(a.y - b.y));
         }
     }
 
@@ -30,6 +53,7 @@ namespace UnityEngine
     {
         public Vector2 velocity;
         public bool simulated = true;
+        public bool isKinematic;
 
         public void AddForce(Vector2 force)
         {
@@ -38,6 +62,38 @@ namespace UnityEngine
 
         public void WakeUp()
         {
+        }
+
+        /// Leaves a solid collider the shorter way: pushed up it stops falling, pushed down it stops rising.
+        internal void PushOut(Collider2D own, Collider2D other)
+        {
+            Vector2 overlap = own.Overlap(other);
+            if (overlap.x <= 0 || overlap.y <= 0)
+            {
+                return;
+            }
+            Vector3 a = own.transform.position, b = other.transform.position;
+            if (overlap.x < overlap.y)
+            {
+                transform.position += new Vector3(a.x < b.x ? -overlap.x : overlap.x, 0);
+            }
+            else if (a.y < b.y)
+            {
+                transform.position += new Vector3(0, -overlap.y);
+                velocity.y = Math.Min(velocity.y, 0);
+            }
+            else
+            {
+                transform.position += new Vector3(0, overlap.y);
+                velocity.y = Math.Max(velocity.y, 0);
+            }
+        }
+
+        /// Gravity (9.81 down) joins the velocity, and the velocity moves the body.
+        internal void Fall()
+        {
+            velocity.y -= 9.81f * Time.deltaTime;
+            transform.position += (Vector3)(velocity * Time.deltaTime);
         }
     }
 

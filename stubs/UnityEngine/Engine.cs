@@ -1,6 +1,7 @@
 // Stand-in for the Unity editor's player loop: scenes, prefabs and assets registered from code, frames of 1/30 s,
 // script messages (Awake, OnEnable, Start, Update, OnDisable, OnDestroy, OnTrigger*2D), coroutines, invokes,
-// trigger overlaps of box colliders, keys, the screen print and a reset for tests. No physics, rendering or sound.
+// plain 2D physics (gravity, solid box colliders) and trigger overlaps, keys, the screen print and a reset for tests.
+// No rendering or sound.
 using System;
 using System.Collections.Generic;
 using System.Linq;
@@ -154,7 +155,9 @@ namespace UnityEngine
         {
             mFrameCount++;
             mTime += Time.deltaTime;
-            Triggers();
+            List<Collider2D> colliders = mObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.mComponents).OfType<Collider2D>().Where(c => c.enabled).ToList();
+            Physics(colliders);
+            Triggers(colliders);
             List<MonoBehaviour> pending;
             while ((pending = Behaviours().Where(mb => mb.mOn && !mb.mStarted).ToList()).Count > 0)
             {
@@ -290,10 +293,26 @@ namespace UnityEngine
             }
         }
 
-        /// <summary>Each pair of active box colliders that starts, keeps or stops overlapping gets Enter, Stay or Exit on both objects.</summary>
-        private static void Triggers()
+        /// <summary>Each simulated, non-kinematic body leaves the solid colliders of the others (bodies first), then falls and moves.</summary>
+        private static void Physics(List<Collider2D> colliders)
         {
-            List<Collider2D> colliders = mObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.mComponents).OfType<Collider2D>().Where(c => c.enabled).ToList();
+            List<Collider2D> solids = colliders.Where(c => !c.isTrigger).OrderBy(c => c.Body == null).ToList();
+            foreach (Rigidbody2D body in mObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.mComponents).OfType<Rigidbody2D>().Where(b => b.simulated && !b.isKinematic).ToList())
+            {
+                foreach (Collider2D own in solids.Where(c => c.Body == body))
+                {
+                    foreach (Collider2D other in solids.Where(c => c.Body != body))
+                    {
+                        body.PushOut(own, other);
+                    }
+                }
+                body.Fall();
+            }
+        }
+
+        /// <summary>Each pair of active box colliders that starts, keeps or stops overlapping gets Enter, Stay or Exit on both objects and their bodies.</summary>
+        private static void Triggers(List<Collider2D> colliders)
+        {
             HashSet<(Collider2D, Collider2D)> now = new HashSet<(Collider2D, Collider2D)>();
             for (int i = 0; i < colliders.Count; i++)
             {
@@ -308,15 +327,26 @@ namespace UnityEngine
             foreach ((Collider2D a, Collider2D b) in now)
             {
                 string message = mOverlaps.Contains((a, b)) ? "OnTriggerStay2D" : "OnTriggerEnter2D";
-                Send(a.gameObject, message, b);
-                Send(b.gameObject, message, a);
+                Send(a, message, b);
+                Send(b, message, a);
             }
             foreach ((Collider2D a, Collider2D b) in mOverlaps.Where(pair => !now.Contains(pair)))
             {
-                Send(a.gameObject, "OnTriggerExit2D", b);
-                Send(b.gameObject, "OnTriggerExit2D", a);
+                Send(a, "OnTriggerExit2D", b);
+                Send(b, "OnTriggerExit2D", a);
             }
             mOverlaps = now;
+        }
+
+        /// <summary>A trigger message reaches the collider's object and the object of the rigidbody it belongs to.</summary>
+        private static void Send(Collider2D collider, string methodName, Collider2D other)
+        {
+            Send(collider.gameObject, methodName, other);
+            Rigidbody2D body = collider.Body;
+            if (body != null && body.gameObject != collider.gameObject)
+            {
+                Send(body.gameObject, methodName, other);
+            }
         }
 
         /// <summary>Calls the method on each script of an active object, as SendMessage and the trigger messages do.</summary>
