@@ -21,10 +21,11 @@ public class BattleTests
         Game.Do("wait 1");
         Assert.Equal(GameStatus.GameStart, GameController.instance.GetGameStatus());
         Assert.Null(GameObject.Find("GameTimerText"));
-        Assert.Equal(new Vector3(-8, -2.815f), Hero.transform.position);
+        Assert.Equal(-8, Hero.transform.position.x);
+        Assert.Equal(-2.76f, Hero.transform.position.y, 2);
 
-        Game.Do("key D down", "wait 3");
-        Assert.InRange(GameObject.Find("CameraRoot").transform.position.x, 3, Hero.transform.position.x);
+        Game.Do("key D down", "wait 1", "key Space down", "wait 2");
+        Assert.InRange(GameObject.Find("CameraRoot").transform.position.x, 2, Hero.transform.position.x);
         Game.Do("wait 3");
         Assert.InRange(GameObject.Find("CameraRoot").transform.position.x, 0, 20);
     }
@@ -36,25 +37,26 @@ public class BattleTests
         Game.Do("click PlayGameBtn", "click StoryBtn", "click StageBtn1", "key D down", "wait 0.5");
         Assert.Equal(-8, Hero.transform.position.x);
 
-        Game.Do("wait 1.5", "key D down", "wait 1");
-        Assert.Equal(-4, Hero.transform.position.x, 1);
-        Assert.Contains("Protagonist (-4.00, -2.82) anim Walk", Game.Do("show"));
+        Game.Do("wait 1.5", "key D down", "wait 0.5");
+        Assert.Contains("Protagonist (-6.00, -2.76) anim Walk", Game.Do("show"));
         Assert.Contains("anim Idle", Game.Do("key D up", "wait 0.1", "show"));
         Game.Do("key A down", "wait 0.5", "key A up", "wait 0.1");
-        Assert.Equal(-6, Hero.transform.position.x, 1);
+        Assert.Equal(-8, Hero.transform.position.x, 1);
         Assert.False(Hero.isRightDirection);
 
-        Assert.Contains("sounds: Audio/Battle/SkillsFly", Game.Do("key Space down", "wait 0.1", "show"));
-        Assert.Equal(9.4f, Hero.rbody2D.velocity.y, 3);
+        Assert.Contains("sounds: Audio/Battle/SkillsFly", Game.Do("key Space down", "wait 0.3", "show"));
+        Assert.InRange(Hero.transform.position.y, -1, 0);
+        float rising = Hero.rbody2D.velocity.y;
         Game.Do("click JumpBtn");
-        Assert.Equal(9.4f, Hero.rbody2D.velocity.y, 3);
+        Assert.Equal(rising, Hero.rbody2D.velocity.y);
+        Assert.Contains("Protagonist (-8.00, -2.76) anim Idle", Game.Do("wait 2", "show"));
 
-        Game.Do("slide WalkSlider 0.8", "wait 1");
+        Game.Do("slide WalkSlider 0.8", "wait 0.5", "click JumpBtn", "wait 0.3");
         Assert.True(Hero.isRightDirection);
-        Assert.Equal(-2, Hero.transform.position.x, 1);
+        Assert.InRange(Hero.transform.position.y, -1, 0);
         Assert.Contains("anim Jump", Game.Do("show"));
-        Game.Do("release WalkSlider", "wait 1");
-        Assert.Equal(-2, Hero.transform.position.x, 1);
+        Game.Do("release WalkSlider", "wait 2");
+        Assert.Contains("Protagonist (-4.80, -2.76) anim Idle", Game.Do("show"));
         Assert.Equal(0, GameController.instance.walkSlider.value);
     }
 
@@ -116,12 +118,14 @@ public class BattleTests
         Assert.Equal("Sprites-Default", Hero.transform.Find("Body").GetComponent<SpriteRenderer>().material.name);
         string thunder = Game.Do("wait 30", "show");
         Assert.Contains("ThunderEffect(Clone)", thunder);
-        Assert.Contains("DeathEffectProtagonist(Clone) (-8.00, -2.82)", thunder);
+        Assert.Contains("DeathEffectProtagonist(Clone) (-8.00, -2.76)", thunder);
         Assert.Contains("Audio/Battle/Death", thunder);
         Assert.Equal(GameStatus.Defeated, GameController.instance.GetGameStatus());
 
         Game.Battle(GameMode.Story, 1);
-        Game.Do("key A down", "wait 2");
+        Game.Do("key D down", "wait 0.8", "key D up", "wait 34", "key A down", "wait 0.9");
+        Assert.False(Hero.isDeath);
+        Game.Do("wait 2");
         Assert.Equal(GameStatus.Defeated, GameController.instance.GetGameStatus());
         Game.Battle(GameMode.Story, 1);
         Hero.transform.position = new Vector3(0, 101);
@@ -129,8 +133,8 @@ public class BattleTests
         Assert.True(Hero.isDeath);
 
         Game.Battle(GameMode.Endless, 1);
-        Game.Do("wait 4");
-        Assert.NotNull(GameObject.Find("Box(Clone)"));
+        Game.Do("wait 7");
+        Assert.Equal(-2.76f, GameObject.Find("Box(Clone)").transform.position.y, 2);
         Assert.NotNull(GameObject.Find("Spiked(Clone)"));
         Object.Instantiate(Resources.Load<GameObject>("Battle/Prefab/Obstacle/Spiked"), Hero.transform.position, Quaternion.identity);
         Game.Do("wait 0.1");
@@ -164,7 +168,7 @@ public class BattleTests
     public void StoryVictorySavesAndReportsAndDeathCountsADefeat()
     {
         Game.Battle(GameMode.Story, 5, Game.Cleared(4));
-        string result = Game.Do("key D down", "wait 10", "show");
+        string result = Game.Do("key D down", "wait 1.5", "key Space down", "wait 8", "show");
         Assert.Contains("ContentText (0.00, 100.00) \"Victory\"", result);
         Assert.Contains("MenuBtn", result);
         Assert.Contains("NextBtn", result);
@@ -213,6 +217,11 @@ public class BattleTests
         int score = StageBase.instance.GetScore();
         Assert.Equal(score, Saved.endlessStageProgress[1].score);
         Assert.Contains("best " + score, Game.Do("click MenuBtn", "wait 0.1", "click PlayGameBtn", "click EndlessBtn", "click EndlessStagePanel/StageBtn2/LeaderboardBtn"));
+
+        Game.Battle(GameMode.Endless, 2);
+        Game.Do("wait 8", "click JumpBtn", "wait 3");
+        Assert.False(Hero.isDeath);
+        Assert.Equal(22, StageBase.instance.GetScore());
 
         MeldavikData save = Game.Cleared(0);
         save.endlessStageProgress[0].score = 500;
@@ -265,12 +274,12 @@ public class BattleTests
         Assert.NotNull(GameObject.Find("Main"));
 
         Game.Battle(GameMode.Story, 1);
-        Game.Do("key D down", "wait 10", "click NextBtn", "wait 0.1");
+        Game.Do("key D down", "wait 1.5", "key Space down", "wait 8", "click NextBtn", "wait 0.1");
         Assert.NotNull(GameObject.Find("Stage_2(Clone)"));
-        Game.Do("wait 2", "key A down", "wait 4", "click AgainBtn", "wait 0.1");
+        Game.Do("wait 2", "key A down", "wait 1", "key Space down", "wait 3", "click AgainBtn", "wait 0.1");
         Assert.NotNull(GameObject.Find("Stage_2(Clone)"));
         Assert.Equal(GameStatus.GameReady, GameController.instance.GetGameStatus());
-        Game.Do("wait 2", "key A down", "wait 4", "click MenuBtn", "wait 0.1");
+        Game.Do("wait 2", "key A down", "wait 1", "key Space down", "wait 3", "click MenuBtn", "wait 0.1");
         Assert.NotNull(GameObject.Find("Main"));
     }
 
