@@ -296,14 +296,14 @@ namespace UnityEngine
         /// <summary>Each simulated, non-kinematic body leaves the solid colliders of the others (bodies first), then falls and moves.</summary>
         private static void Physics(List<Collider2D> colliders)
         {
-            List<Collider2D> solids = colliders.Where(c => !c.isTrigger).OrderBy(c => c.Body == null).ToList();
+            List<(Collider2D collider, Rigidbody2D body)> solids = colliders.Where(c => !c.isTrigger).Select(c => (collider: c, body: c.Body)).OrderBy(s => s.body == null).ToList();
             foreach (Rigidbody2D body in mObjects.Where(go => go.activeInHierarchy).SelectMany(go => go.mComponents).OfType<Rigidbody2D>().Where(b => b.simulated && !b.isKinematic).ToList())
             {
-                foreach (Collider2D own in solids.Where(c => c.Body == body))
+                foreach ((Collider2D collider, Rigidbody2D body) own in solids.Where(s => s.body == body))
                 {
-                    foreach (Collider2D other in solids.Where(c => c.Body != body))
+                    foreach ((Collider2D collider, Rigidbody2D body) other in solids.Where(s => s.body != body))
                     {
-                        body.PushOut(own, other);
+                        body.PushOut(own.collider, other.collider);
                     }
                 }
                 body.Fall();
