@@ -117,6 +117,7 @@ public class BattleTests
         Game.Do("wait 0.1");
         Assert.Equal("Sprites-Default", Hero.transform.Find("Body").GetComponent<SpriteRenderer>().material.name);
         string thunder = Game.Do("wait 30", "show");
+        Assert.InRange(GameObject.Find("CloudThunder(Clone)/Body").GetComponent<SpriteRenderer>().color.a, 0.01f, 0.99f);
         Assert.Contains("ThunderEffect(Clone)", thunder);
         Assert.Contains("DeathEffectProtagonist(Clone) (-8.00, -2.76)", thunder);
         Assert.Contains("Audio/Battle/Death", thunder);
@@ -276,11 +277,12 @@ public class BattleTests
         Game.Battle(GameMode.Story, 1);
         Game.Do("key D down", "wait 1.5", "key Space down", "wait 8", "click NextBtn", "wait 0.1");
         Assert.NotNull(GameObject.Find("Stage_2(Clone)"));
-        Game.Do("wait 2", "key A down", "wait 1", "key Space down", "wait 3", "click AgainBtn", "wait 0.1");
+        Game.Do("wait 2", "key A down", "wait 1", "key Space down", "wait 3", "click SettingBtn", "click AgainBtn", "wait 0.1");
         Assert.NotNull(GameObject.Find("Stage_2(Clone)"));
         Assert.Equal(GameStatus.GameReady, GameController.instance.GetGameStatus());
-        Game.Do("wait 2", "key A down", "wait 1", "key Space down", "wait 3", "click MenuBtn", "wait 0.1");
+        Game.Do("wait 2", "key A down", "wait 1", "key Space down", "wait 3", "click SettingBtn", "click MenuBtn", "wait 0.1");
         Assert.NotNull(GameObject.Find("Main"));
+        Assert.Equal(1, Time.timeScale);
     }
 
     [Fact]

@@ -24,7 +24,7 @@ public class ThunderCtrl : MonoBehaviour {
             /// 消失狀態
             if(isDisappear)
             {
-                if (Mathf.Abs(bodySR.color.r - ThunderColorTarget.r) > 0.01)
+                if (Mathf.Abs(bodySR.color.a - ThunderColorTarget.a) > 0.01)
                 {
                     bodySR.color = Color.Lerp(bodySR.color, ThunderColorTarget, Time.deltaTime);
                 }

@@ -513,6 +513,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void OnMenuBtn()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("Main");
     }
     /// <summary>
@@ -528,6 +529,7 @@ public class GameController : MonoBehaviour
     /// </summary>
     public void OnAgain()
     {
+        Time.timeScale = 1;
         SceneManager.LoadScene("Battle");
     }
     /// <summary>
