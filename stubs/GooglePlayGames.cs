@@ -1,5 +1,6 @@
 // Stand-in for the Google Play Games plug-in (a sign-in service): sign-in succeeds with this machine's user name;
-// saved games are files in the folder named by MELDAVIK_SAVES (default: a folder under the temp dir);
+// saved games are files in the folder named by MELDAVIK_SAVES (default: a folder under the temp dir), and a save
+// opens with an error when that folder can't be made, as the service does when it can't be reached;
 // scores and achievements are kept in memory, and the leaderboard and achievement screens print them.
 using System;
 using System.Collections.Generic;
@@ -125,13 +126,25 @@ namespace GooglePlayGames
             public void OpenWithAutomaticConflictResolution(string filename, DataSource source, ConflictResolutionStrategy resolutionStrategy,
                 Action<SavedGameRequestStatus, ISavedGameMetadata> callback)
             {
-                if (mPlatform.mUser.authenticated)
+                string folder = null;
+                try
                 {
-                    callback(SavedGameRequestStatus.Success, new Metadata { Filename = filename });
+                    folder = Folder;
+                }
+                catch (IOException)
+                {
+                }
+                if (!mPlatform.mUser.authenticated)
+                {
+                    callback(SavedGameRequestStatus.AuthenticationError, null);
+                }
+                else if (folder == null)
+                {
+                    callback(SavedGameRequestStatus.InternalError, null);
                 }
                 else
                 {
-                    callback(SavedGameRequestStatus.AuthenticationError, null);
+                    callback(SavedGameRequestStatus.Success, new Metadata { Filename = filename });
                 }
             }
 
@@ -183,6 +196,7 @@ namespace GooglePlayGames.BasicApi.SavedGame
     public enum SavedGameRequestStatus
     {
         Success = 1,
+        InternalError = -2,
         AuthenticationError = -3
     }
 

@@ -184,6 +184,9 @@ public class BattleTests
         Assert.Contains("AgainBtn", result);
         Assert.DoesNotContain("NextBtn", result);
         Assert.Equal(1, Saved.storyStageProgress[0].defCount);
+        System.Environment.SetEnvironmentVariable("MELDAVIK_SAVES", Game.SaveFile);
+        Game.Do("click AgainBtn", "wait 2", "key A down", "wait 4");
+        Assert.Null(GameObject.Find("LoadingPanel"));
     }
 
     [Fact]

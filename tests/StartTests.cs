@@ -19,6 +19,12 @@ public class StartTests
         Assert.NotNull(GameObject.Find("Main"));
         Assert.NotNull(GameObject.Find("GPG"));
         Assert.Null(GameObject.Find("LoadingPanel"));
+
+        Environment.SetEnvironmentVariable("MELDAVIK_SAVES", Game.SaveFile);
+        Engine.Reset();
+        Program.Start();
+        Assert.NotNull(GameObject.Find("Main"));
+        Assert.Null(GameObject.Find("LoadingPanel"));
     }
 
     [Fact]

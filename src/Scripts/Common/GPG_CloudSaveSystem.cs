@@ -107,6 +107,11 @@ public class GPG_CloudSaveSystem
         else
         {
             GPGController.instance.Log("Error opening game: " + status);
+            GPGController.instance.Close();
+            if (!m_saving)
+            {
+                GPGController.instance.LoginFinish();
+            }
         }
     }
 
@@ -120,6 +125,8 @@ public class GPG_CloudSaveSystem
         else
         {
             GPGController.instance.Log("Error reading game: " + status);
+            GPGController.instance.Close();
+            GPGController.instance.LoginFinish();
         }
     }
 
@@ -134,6 +141,7 @@ public class GPG_CloudSaveSystem
         {
             //游戏保存失败
             GPGController.instance.Log("Error saving game: " + status);
+            GPGController.instance.Close();
         }
     }
 
@@ -185,7 +193,6 @@ public class GPG_CloudSaveSystem
                 {
                     if (status != SelectUIStatus.SavedGameSelected)
                     {
-                        ShowSaveSystemUI(user, callback);
                         return;
                     }
                     if (callback != null) callback(status, saveGame);
