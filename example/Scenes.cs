@@ -148,7 +148,7 @@ public static class Scenes
         CameraRootCtrl cameraCtrl = cameraRoot.AddComponent<CameraRootCtrl>();
         cameraCtrl.anim = cameraRoot.AddComponent<Animator>();
         cameraCtrl.mainCamera = Obj("MainCamera", cameraRoot, 0, 0).AddComponent<Camera>();
-        Obj("Ad", null, 0, 0).AddComponent<AdombCtrl>();
+        Obj("Ad", null, 0, 0).AddComponent<AdmobCtrl>();
         GameController game = Obj("GameController", null, 0, 0).AddComponent<GameController>();
         game.cameraRootCtrl = cameraCtrl;
         game.stageRoot = Obj("StageRoot", null, 0, 0);

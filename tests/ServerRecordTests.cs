@@ -31,7 +31,7 @@ public class ServerRecordTests
         row.nickNameText = new GameObject("NickName").AddComponent<Text>();
         row.scoreText = new GameObject("Score").AddComponent<Text>();
         row.SetRankData(rank.rankData[0].RankNo, rank.rankData[0].NickName, rank.rankData[0].Score);
-        row.SetNickNamaIsMe(true);
+        row.SetNickNameIsMe(true);
         Assert.Equal(("1", "Yu", "120"), (row.rankNoText.text, row.nickNameText.text, row.scoreText.text));
         Assert.Equal(Color.red, row.nickNameText.color);
     }

@@ -1,9 +1,9 @@
 using GoogleMobileAds.Api;
 using UnityEngine;
 
-public class AdombCtrl : MonoBehaviour
+public class AdmobCtrl : MonoBehaviour
 {
-    public static AdombCtrl instance;
+    public static AdmobCtrl instance;
 
     private InterstitialAd _interstitial;
     private AdRequest _request;

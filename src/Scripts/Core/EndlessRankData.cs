@@ -14,7 +14,7 @@ public class EndlessRankData : MonoBehaviour
         scoreText.text = score.ToString();
     }
 
-    public void SetNickNamaIsMe(bool value)
+    public void SetNickNameIsMe(bool value)
     {
         nickNameText.color = value ? Color.red : Color.black;
     }

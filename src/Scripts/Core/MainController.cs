@@ -80,9 +80,9 @@ public class MainController : MonoBehaviour
 
     private void UpdateStoryStageText()
     {
-        int sdex = selectMapValue * 10 + 1;
-        int endex = (selectMapValue + 1) * 10;
-        if (endex > gameData.meldavikData.storyStageProgress.Length) endex = gameData.meldavikData.storyStageProgress.Length;
+        int startStageNo = selectMapValue * 10 + 1;
+        int endStageNo = (selectMapValue + 1) * 10;
+        if (endStageNo > gameData.meldavikData.storyStageProgress.Length) endStageNo = gameData.meldavikData.storyStageProgress.Length;
 
         stageTitleNameText.text = string.Format("Page {0} / {1}", selectMapValue + 1, Mathf.Ceil(gameData.meldavikData.storyStageProgress.Length / 10.0f));
 
@@ -92,21 +92,21 @@ public class MainController : MonoBehaviour
             if (index >= 0 && index < gameData.meldavikData.storyStageProgress.Length)
             {
                 storyStageBtns[i].stageBtn.gameObject.SetActive(true);
-                bool interBool = true;
+                bool isUnlocked = true;
                 if(index == 0)
                 {
                     storyStageBtns[i].stageBtn.interactable = true;
                 }
                 else
                 {
-                    interBool = gameData.meldavikData.storyStageProgress[index-1].progress > 0;
+                    isUnlocked = gameData.meldavikData.storyStageProgress[index-1].progress > 0;
                 }
                 storyStageBtns[i].stageBtn.image.color = gameData.meldavikData.storyStageProgress[index].progress > 0 ? new Color(1.0F, 1.0F, 0.5F, 1) : Color.white;
-                storyStageBtns[i].stageBtn.interactable = interBool;
-                storyStageBtns[i].levelText.text = string.Format("{0}", interBool ? (sdex + i).ToString() : "?");
-                storyStageBtns[i].contentfText.text = string.Format("Def:{0}", gameData.meldavikData.storyStageProgress[index].defCount);
-                storyStageBtns[i].contentfText.color = gameData.meldavikData.storyStageProgress[index].progress > 0 ? Color.red : Color.gray;
-                storyStageBtns[i].contentfText.enabled = interBool;
+                storyStageBtns[i].stageBtn.interactable = isUnlocked;
+                storyStageBtns[i].levelText.text = string.Format("{0}", isUnlocked ? (startStageNo + i).ToString() : "?");
+                storyStageBtns[i].contentText.text = string.Format("Def:{0}", gameData.meldavikData.storyStageProgress[index].defCount);
+                storyStageBtns[i].contentText.color = gameData.meldavikData.storyStageProgress[index].progress > 0 ? Color.red : Color.gray;
+                storyStageBtns[i].contentText.enabled = isUnlocked;
             }
             else
             {
@@ -119,7 +119,7 @@ public class MainController : MonoBehaviour
     {
         for (int i = 0; i < GameData.singleEndlessStageMax; i++)
         {
-            endlessStageBtns[i].contentfText.text = string.Format("BestScore: {0}", gameData.meldavikData.endlessStageProgress[i].score);
+            endlessStageBtns[i].contentText.text = string.Format("BestScore: {0}", gameData.meldavikData.endlessStageProgress[i].score);
         }
     }
 
@@ -130,7 +130,7 @@ public class MainController : MonoBehaviour
         for(int i = 0; i < storyStageBtns.Length; i++)
         {
             storyStageBtns[i].levelText = storyStagePanel.transform.Find(string.Format("StageBtn{0}/LevelText", i + 1)).GetComponent<Text>();
-            storyStageBtns[i].contentfText = storyStagePanel.transform.Find(string.Format("StageBtn{0}/ContentText", i + 1)).GetComponent<Text>();
+            storyStageBtns[i].contentText = storyStagePanel.transform.Find(string.Format("StageBtn{0}/ContentText", i + 1)).GetComponent<Text>();
             storyStageBtns[i].stageBtn = storyStagePanel.transform.Find(string.Format("StageBtn{0}", i + 1)).GetComponent<Button>();
             int index = i;
             storyStageBtns[i].stageBtn.onClick.AddListener(() => { OnStoryStageBtn(index); });
@@ -143,7 +143,7 @@ public class MainController : MonoBehaviour
         for (int i = 0; i < endlessStageBtns.Length; i++)
         {
             endlessStageBtns[i].levelText = endlessStagePanel.transform.Find(string.Format("StageBtn{0}/LevelText", i + 1)).GetComponent<Text>();
-            endlessStageBtns[i].contentfText = endlessStagePanel.transform.Find(string.Format("StageBtn{0}/ContentText", i + 1)).GetComponent<Text>();
+            endlessStageBtns[i].contentText = endlessStagePanel.transform.Find(string.Format("StageBtn{0}/ContentText", i + 1)).GetComponent<Text>();
             endlessStageBtns[i].stageBtn = endlessStagePanel.transform.Find(string.Format("StageBtn{0}", i + 1)).GetComponent<Button>();
             endlessStageBtns[i].leaderboardBtn = endlessStagePanel.transform.Find(string.Format("StageBtn{0}/LeaderboardBtn", i + 1)).GetComponent<Button>();
             int index = i;

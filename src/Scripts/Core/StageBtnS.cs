@@ -6,7 +6,7 @@ using UnityEngine.UI;
 public struct StageBtnS
 {
     public Text levelText;
-    public Text contentfText;
+    public Text contentText;
     public Button stageBtn;
     public Button leaderboardBtn;
 }

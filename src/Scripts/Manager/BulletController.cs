@@ -21,16 +21,16 @@ public class BulletController
 
     public BulletController SetBulletRecycle()
     {
-        string[] names = new string[Data.Length];
-        string[] names2 = new string[Data.Length];
+        string[] bulletNames = new string[Data.Length];
+        string[] effectNames = new string[Data.Length];
         for (int i = 0; i < Data.Length; i++)
         {
-            names[i] = string.Format("Battle/Bullet/{0}/{0}Bullet", Data[i].bullet);
-            names2[i] = string.Format("Battle/Bullet/{0}/{0}Effect", Data[i].bullet);
+            bulletNames[i] = string.Format("Battle/Bullet/{0}/{0}Bullet", Data[i].bullet);
+            effectNames[i] = string.Format("Battle/Bullet/{0}/{0}Effect", Data[i].bullet);
         }
 
-        bulletRecycle = new ParticleRecycle(names);
-        effectRecycle = new ParticleRecycle(names2);
+        bulletRecycle = new ParticleRecycle(bulletNames);
+        effectRecycle = new ParticleRecycle(effectNames);
         return this;
     }
 

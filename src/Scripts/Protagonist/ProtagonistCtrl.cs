@@ -27,9 +27,9 @@ public class ProtagonistCtrl : OrganismBase
     protected override void Awake()
     {
         base.Awake();
-        ProtagonistDatabase go = ProtagonistController.instance.GetData(0);
-        mProtagonistData = go.protagonistData;
-        SetOrganism(go.organismData);
+        ProtagonistDatabase database = ProtagonistController.instance.GetData(0);
+        mProtagonistData = database.protagonistData;
+        SetOrganism(database.organismData);
         mProtagonistData.GetHashCode();
     }
     void Start()
@@ -111,7 +111,7 @@ public class ProtagonistCtrl : OrganismBase
         mWalkSpeed = speed;
     }
 
-    public void SetAnimSpeen(float speed)
+    public void SetAnimSpeed(float speed)
     {
         anim.speed = speed;
     }

@@ -33,6 +33,6 @@ public class ResultCtrl : MonoBehaviour {
     {
         yield return new WaitForSeconds(1);
 
-        AdombCtrl.instance.Show();
+        AdmobCtrl.instance.Show();
     }
 }

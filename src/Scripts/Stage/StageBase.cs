@@ -26,7 +26,7 @@ public class StageBase : MonoBehaviour {
     private float spikedSpeedMax;
     private int spikedMax;
 
-    protected int socre;
+    protected int score;
     protected virtual void Awake()
     {
         instance = this;
@@ -118,7 +118,7 @@ public class StageBase : MonoBehaviour {
 
     public int GetScore()
     {
-        return socre;
+        return score;
     }
 
     void GameOver()

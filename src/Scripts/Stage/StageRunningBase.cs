@@ -93,7 +93,7 @@ public class StageRunningBase : StageBase {
                 }
             }
 
-            GameController.instance.protagonistCtrl.SetAnimSpeen(walkSpeed);
+            GameController.instance.protagonistCtrl.SetAnimSpeed(walkSpeed);
 
             if (isSlow)
                 protagonistCtrl.transform.Translate(Vector3.left * Time.deltaTime);

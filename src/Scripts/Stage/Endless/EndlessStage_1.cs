@@ -12,12 +12,12 @@ public class EndlessStage_1 : StageDropBase {
     public override void Victory()
     {
         CancelInvoke();
-        GameController.instance.StageVictory(socre);
+        GameController.instance.StageVictory(score);
     }
 
     void AddScore()
     {
-        socre++;
-        scoreText.text = string.Format("Score: {0}", socre);
+        score++;
+        scoreText.text = string.Format("Score: {0}", score);
     }
 }

@@ -12,12 +12,12 @@ public class EndlessStage_2 : StageRunningBase {
     public override void Victory()
     {
         CancelInvoke();
-        GameController.instance.StageVictory(socre);
+        GameController.instance.StageVictory(score);
     }
 
     private void AddScore()
     {
-        socre++;
-        scoreText.text = string.Format("Score: {0}", socre);
+        score++;
+        scoreText.text = string.Format("Score: {0}", score);
     }
 }

@@ -5,7 +5,7 @@ public class ThunderCtrl : MonoBehaviour {
     public GameObject body;
     public SpriteRenderer bodySR;
 
-    private bool isAttakc;
+    private bool isAttack;
     private bool isThunder;
     private bool isDisappear;
 
@@ -56,7 +56,7 @@ public class ThunderCtrl : MonoBehaviour {
 
         body.transform.localScale = new Vector3(1, 0, 1);
         bodySR.color = Color.white;
-        isAttakc = true;
+        isAttack = true;
         isThunder = true;
         isDisappear = false;
         body.SetActive(true);
@@ -71,7 +71,7 @@ public class ThunderCtrl : MonoBehaviour {
 
     private void OnTriggerEnter2D(Collider2D coll)
     {
-        if(isAttakc)
+        if(isAttack)
         {
             switch(coll.tag)
             {

@@ -13,9 +13,9 @@ public class BoxCtrl : OrganismBase
     protected override void Awake()
     {
         base.Awake();
-        ObstacleDatabase Database = ObstacleController.instance.GetData(0);
-        mObstacleData = Database.obstacleData;
-        SetOrganism(Database.organismData);
+        ObstacleDatabase database = ObstacleController.instance.GetData(0);
+        mObstacleData = database.obstacleData;
+        SetOrganism(database.organismData);
         int hash = mObstacleData.GetHashCode();
     }
 

@@ -21,9 +21,9 @@ public class EnemyBase : OrganismBase
     protected override void Awake()
     {
         base.Awake();
-        EnemyDatabase enemyData = EnemyController.instance.GetData(enemyEnum);
-        mEnemyData = enemyData.enemyData;
-        SetOrganism(EnemyLevelCalculate(enemyData.organismData));
+        EnemyDatabase enemyDatabase = EnemyController.instance.GetData(enemyEnum);
+        mEnemyData = enemyDatabase.enemyData;
+        SetOrganism(EnemyLevelCalculate(enemyDatabase.organismData));
     }
     /// <summary>
     /// 依照等級調整敵人生物體資料

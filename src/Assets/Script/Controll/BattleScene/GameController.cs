@@ -92,7 +92,7 @@ public class GameController : MonoBehaviour
     {
         gameData = GameData.instance;
 
-        AdombCtrl.instance.Initialize();
+        AdmobCtrl.instance.Initialize();
         
         instance = this;
         //初始化子彈回收

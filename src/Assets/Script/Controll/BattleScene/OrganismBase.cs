@@ -53,7 +53,7 @@ public class OrganismBase : MonoBehaviour, IOrganism {
     /// 當前要移動的平台
     /// </summary>
     protected Transform mFloorTrans;
-    private Vector3 floorCurrentPox;
+    private Vector3 floorCurrentPos;
 
     public int hpMax { get; private set; }
     /// <summary>
@@ -194,8 +194,8 @@ public class OrganismBase : MonoBehaviour, IOrganism {
         {
             if (mFloorTrans)
             {
-                Vector2 v = mFloorTrans.position - floorCurrentPox + transform.position;
-                floorCurrentPox = mFloorTrans.position;
+                Vector2 v = mFloorTrans.position - floorCurrentPos + transform.position;
+                floorCurrentPos = mFloorTrans.position;
                 transform.position = v;
             }
         }
@@ -223,7 +223,7 @@ public class OrganismBase : MonoBehaviour, IOrganism {
                     if (transform.position.y - coll.transform.position.y > 0.65f)
                     {
                         mFloorTrans = coll.transform;
-                        floorCurrentPox = mFloorTrans.position;
+                        floorCurrentPos = mFloorTrans.position;
                     }
                 }
                 break;
