@@ -163,14 +163,12 @@ public class GPG_CloudSaveSystem
 
     private byte[] ToBytes()
     {
-        byte[] bytes = Encoding.UTF8.GetBytes(JsonUtility.ToJson(GameData.instance.meldavikData));
-        return bytes;
+        return Encoding.UTF8.GetBytes(JsonUtility.ToJson(GameData.instance.meldavikData));
     }
 
     private string FromBytes(byte[] bytes)
     {
-        string str = Encoding.UTF8.GetString(bytes);
-        return str;
+        return Encoding.UTF8.GetString(bytes);
     }
 
     public void showUI()

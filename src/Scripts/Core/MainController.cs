@@ -231,8 +231,7 @@ public class MainController : MonoBehaviour
     /// <param name="index"></param>
     public void OnStoryStageBtn(int index)
     {
-        int value = selectMapValue * 10 + index;
-        GameData.instance.selectStageIndex = value;
+        GameData.instance.selectStageIndex = selectMapValue * 10 + index;
         SceneManager.LoadScene("Battle");
     }
 

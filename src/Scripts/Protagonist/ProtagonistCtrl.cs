@@ -30,7 +30,6 @@ public class ProtagonistCtrl : OrganismBase
         ProtagonistDatabase database = ProtagonistController.instance.GetData(0);
         mProtagonistData = database.protagonistData;
         SetOrganism(database.organismData);
-        mProtagonistData.GetHashCode();
     }
     void Start()
     {

@@ -89,8 +89,7 @@ public class StageBase : MonoBehaviour {
 
     Vector3 GetPos()
     {
-        Vector3 pos = new Vector3(Random.Range(-10, mapWidth + 10), mapHeight + 7, 0);
-        return pos;
+        return new Vector3(Random.Range(-10, mapWidth + 10), mapHeight + 7, 0);
     }
 
     protected void SetSpiked(float speed, int max, float time, float addTime, float addSpeedC, float speedMax)

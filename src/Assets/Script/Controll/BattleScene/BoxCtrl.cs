@@ -16,7 +16,6 @@ public class BoxCtrl : OrganismBase
         ObstacleDatabase database = ObstacleController.instance.GetData(0);
         mObstacleData = database.obstacleData;
         SetOrganism(database.organismData);
-        int hash = mObstacleData.GetHashCode();
     }
 
     void Update()
