@@ -241,7 +241,7 @@ public class MainController : MonoBehaviour
     /// <param name="index"></param>
     public void OnLeaderboardBtn(int index)
     {
-        if (index < 2)
+        if (index < GameData.singleEndlessStageMax)
         {
             GooglePlayGames.PlayGamesPlatform.Instance.ShowLeaderboardUI(gameData.GetLeaderboardKey(index));
         }

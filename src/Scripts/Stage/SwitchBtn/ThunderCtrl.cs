@@ -82,7 +82,7 @@ public class ThunderCtrl : MonoBehaviour {
             }
             isDisappear = true;
             GameController.instance.cameraRootCtrl.Shock();
-            BulletController.instance.effectRecycle.Use(2, new Vector3(transform.position.x, transform.position.y - 5.12f * transform.localScale.y, 0));
+            BulletController.instance.effectRecycle.Use((int)eBullet.Thunder, new Vector3(transform.position.x, transform.position.y - 5.12f * transform.localScale.y, 0));
         }
     }
 }

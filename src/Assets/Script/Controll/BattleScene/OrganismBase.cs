@@ -180,7 +180,7 @@ public class OrganismBase : MonoBehaviour, IOrganism {
     public virtual void Death()
     {
         isDeath = true;
-        AudioManager.instance.Play(eBattleAudioStatus.Battle, 0);
+        AudioManager.instance.Play(eBattleAudioStatus.Battle, (int)eBattleAudioBattle.Death);
         if (organismData.deathNb != -1)
         {
             GameController.instance.UseDeathEffect(organismData.deathNb, transform.position);
