@@ -177,7 +177,7 @@ public class GameController : MonoBehaviour
     public void CreateStage()
     {
         protagonistCtrl.SetSimulated(false);
-        var stagePrefab = Resources.Load<GameObject>("Stage/" + gameData.gameMode + "/" + "Stage_" + (gameData.selectStageIndex + 1));
+        var stagePrefab = Resources.Load<GameObject>("Stage/" + gameData.gameMode + "/Stage_" + (gameData.selectStageIndex + 1));
         GameObject obj = Instantiate(stagePrefab, stageRoot.transform);
         mStageBase = obj.GetComponent<StageBase>();  //取得關卡腳本
         obj.transform.DefaultTransform();
